@@ -162,6 +162,7 @@ namespace Selvania.DAL
                     else
                     {
                         //有，更新
+                        user.OfflineId = list[0].OfflineId;
                         rowCount = db.Update(user);
                     }
                 }
