@@ -77,8 +77,8 @@ namespace BackOffice
                 member["sv_mr_cardno"] = cardNo;
                 return Ok(true);
             });
-            On("/rechargeable", Recharge);
-            On("/rechargeable/AppRecharge", Recharge);
+            On("/rechargeable", r => Recharge(r, false));
+            On("/rechargeable/AppRecharge", r => Recharge(r, true));
             On("/intelligent/GetSavingsList", r =>
             {
                 long memberId = r.Long("member_id");
@@ -89,9 +89,12 @@ namespace BackOffice
                 Ok(new JArray(List("coupons").Where(q => (string)q["sv_coupon_code"] == r["couponCode"]))));
         }
 
-        private object Recharge(Request r)
+        /// <summary>AppRecharge takes the online payments (微信, 支付宝), the plain route the others.</summary>
+        private object Recharge(Request r, bool online)
         {
             var recharge = r.Json;
+            string payment = (string)recharge["sv_mrr_payment"];
+            if ((payment == "微信" || payment == "支付宝") != online) return Fail("支付方式与充值接口不符");
             var member = Member(recharge["member_id"]);
             if (member == null) return Fail("会员不存在");
             decimal money = (decimal)recharge["sv_mrr_money"];
