@@ -34,6 +34,11 @@ namespace Selvania.Model
         /// </summary>
         public bool sv_isantisettlement { get; set; }
 
+        /// <summary>
+        /// 手机订单接单状态：0 待接单，1 已接单，2 已拒单
+        /// </summary>
+        public int sv_accept_status { get; set; }
+
         public List<SettleOfProduct> prlist { get; set; } = new List<SettleOfProduct>();
 
         public SettleOfOrder ToSettleOfOrder()
@@ -52,6 +57,7 @@ namespace Selvania.Model
                 OrderTime = wt_datetime,
                 Remarks = sv_remarks,
                 IsAntiSettlement = sv_isantisettlement,
+                StatusOfAccept = sv_accept_status,
             };
             if (prlist != null) prlist.ForEach(order.Products.Add);
             return order;

@@ -34,6 +34,8 @@ namespace BackOffice
             routes = new Dictionary<string, Func<Request, object>>(StringComparer.OrdinalIgnoreCase);
             AddAccountRoutes();
             AddMemberRoutes();
+            AddProductRoutes();
+            AddCateringRoutes();
             listener.Prefixes.Add(Address + "/");
         }
 
@@ -109,7 +111,9 @@ namespace BackOffice
 
         private void On(string path, Func<Request, object> handler, bool open = false)
         {
-            routes[path.TrimStart('/')] = open ? handler : r => tokens.Contains(r["key"] ?? string.Empty) ? handler(r) : Fail("登录已失效，请重新登录");
+            int space = path.IndexOf(' ');
+            path = space < 0 ? path.TrimStart('/') : path.Substring(0, space + 1) + path.Substring(space + 1).TrimStart('/');
+            routes[path] = open ? handler : r => tokens.Contains(r["key"] ?? string.Empty) ? handler(r) : Fail("登录已失效，请重新登录");
         }
 
         private static JObject Ok(object values = null, string errmsg = null)
