@@ -39,6 +39,11 @@ namespace Selvania.Model
         /// </summary>
         public int sv_accept_status { get; set; }
 
+        /// <summary>
+        /// 店内线上订单的配送状态
+        /// </summary>
+        public int sv_distribution_status { get; set; }
+
         public List<SettleOfProduct> prlist { get; set; } = new List<SettleOfProduct>();
 
         public SettleOfOrder ToSettleOfOrder()
@@ -58,6 +63,7 @@ namespace Selvania.Model
                 Remarks = sv_remarks,
                 IsAntiSettlement = sv_isantisettlement,
                 StatusOfAccept = sv_accept_status,
+                StatusOfDelivery = sv_distribution_status,
             };
             if (prlist != null) prlist.ForEach(order.Products.Add);
             return order;

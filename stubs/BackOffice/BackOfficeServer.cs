@@ -36,6 +36,7 @@ namespace BackOffice
             AddMemberRoutes();
             AddProductRoutes();
             AddCateringRoutes();
+            AddTakeOutRoutes();
             listener.Prefixes.Add(Address + "/");
         }
 
