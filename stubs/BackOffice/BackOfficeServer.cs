@@ -37,6 +37,7 @@ namespace BackOffice
             AddProductRoutes();
             AddCateringRoutes();
             AddTakeOutRoutes();
+            AddReportRoutes();
             listener.Prefixes.Add(Address + "/");
         }
 
@@ -106,6 +107,11 @@ namespace BackOffice
                 if (request.Method == "GET")
                     return tokens.Contains(request["key"] ?? string.Empty) ? GetMember(parts[2]) : Fail("登录已失效，请重新登录");
                 return tokens.Contains(parts[2]) ? SaveMember(request) : Fail("登录已失效，请重新登录");
+            }
+            if (parts.Length == 2 && parts[0] == "export" && request.Method == "GET")
+            {
+                string file = Path.Combine(exportDir, Path.GetFileName(parts[1]));
+                return File.Exists(file) ? File.ReadAllBytes(file) : null;
             }
             return null;
         }

@@ -81,12 +81,12 @@ namespace BackOffice
             else configs.Add(detail);
         }
 
-        /// <summary>Both bounds are whole days and inclusive; an empty bound is open.</summary>
+        /// <summary>Both bounds are inclusive; an end without a time takes in its whole day; an empty bound is open.</summary>
         private static bool InDateRange(DateTime time, string begin, string end)
         {
             DateTime date;
-            if (DateTime.TryParse(begin, out date) && time < date.Date) return false;
-            if (DateTime.TryParse(end, out date) && time >= date.Date.AddDays(1)) return false;
+            if (DateTime.TryParse(begin, out date) && time < date) return false;
+            if (DateTime.TryParse(end, out date) && (date.TimeOfDay == TimeSpan.Zero ? time >= date.AddDays(1) : time > date)) return false;
             return true;
         }
     }

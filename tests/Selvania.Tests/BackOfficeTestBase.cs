@@ -23,14 +23,20 @@ namespace Selvania.Tests
 
         protected BackOfficeTestBase()
         {
+            Server = BackOfficeServer.Start(FreePort());
+            Setting.ServerUrl = Server.Address;
+            Token = Setting.Token = SignIn(Password).Data.Item2.access_token;
+            Setting.Salesclerk = new Salesclerk { SalesclerkId = "201" };
+        }
+
+        /// <summary>A loopback port that nothing listens on.</summary>
+        public static int FreePort()
+        {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Server = BackOfficeServer.Start(port);
-            Setting.ServerUrl = Server.Address;
-            Token = Setting.Token = SignIn(Password).Data.Item2.access_token;
-            Setting.Salesclerk = new Salesclerk { SalesclerkId = "201" };
+            return port;
         }
 
         protected static Selvania.Common.ResultInfo<Tuple<sv_userinfo, Check>> SignIn(string password)
