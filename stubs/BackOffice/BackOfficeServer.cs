@@ -75,8 +75,15 @@ namespace BackOffice
                 body = reader.ReadToEnd();
             var request = new Request(context.Request.HttpMethod, context.Request.RawUrl, body);
             object reply;
-            lock (state)
-                reply = Route(request);
+            try
+            {
+                lock (state)
+                    reply = Route(request);
+            }
+            catch (Exception ex)
+            {
+                reply = Fail("请求数据有误：" + ex.Message);
+            }
             if (reply == null)
             {
                 context.Response.StatusCode = 404;

@@ -15,8 +15,8 @@ namespace BackOffice
         private void AddProductRoutes()
         {
             On("/product/GetFirstCategory", r => Ok(new JArray(List("categories").Where(q =>
-                (long)q["sv_pc_parentid"] == 0 && (r["isall"] == "True" || (bool)q["sv_pc_isenable"])))));
-            On("/product/GetCategoryById", r => Ok(Page(List("categories").Where(q => (long)q["sv_pc_parentid"] == r.Long("cid")),
+                ((long?)q["sv_pc_parentid"] ?? 0) == 0 && (r["isall"] == "True" || (bool?)q["sv_pc_isenable"] != false)))));
+            On("/product/GetCategoryById", r => Ok(Page(List("categories").Where(q => ((long?)q["sv_pc_parentid"] ?? 0) == r.Long("cid")),
                 r.Int("page", 1), r.Int("count"))));
             On("/product/SaveCategory", r =>
             {

@@ -79,6 +79,8 @@ namespace Selvania.Tests
             var text = HttpUtils.PostRetrunString("/api/Login/Islogin?key=" + Token);
             Assert.True(text.succeed);
             Assert.Contains("塞尔瓦尼亚餐厅", (string)text.values);
+            text = HttpUtils.PostRetrunString("/product/SaveCategory?key=" + Token, "{\"sv_pc_name\":\"凉菜\"}", Server.Address);
+            Assert.Equal("{\"succeed\":true,\"errmsg\":null,\"values\":true}", (string)text.values);
             Assert.True(HttpUtils.Get("/System/GetEmployeePageList?key=" + Token).succeed);
             Assert.Equal("10001", HttpUtils.Get<sv_userinfo>("/api/Login/Islogin?key=" + Token).user_id);
 

@@ -26,9 +26,7 @@ namespace DAL
 
         public static CheckResult PostRetrunString(string url, string postData = "", string serverUrl = "")
         {
-            // Only url is sent, with an empty body; postData and serverUrl are not used by this
-            // method.
-            var result = new HttpHelper().HttpPost<string>(url, string.Empty);
+            var result = new HttpHelper().HttpPost<string>(serverUrl + url, postData);
             return new CheckResult() { succeed = result.IsSucc, errmsg = result.Msg, values = result.Data };
         }
 
