@@ -1,10 +1,10 @@
+// Part of the back-office stand-in (see BackOfficeServer.cs), not the real server: Sign-in, user profile and settings, password, employees and SMS records.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace BackOffice
 {
-    // Sign-in, user profile and settings, password, employees and SMS records.
     public partial class BackOfficeServer
     {
         private JObject Shop => (JObject)state["shop"];

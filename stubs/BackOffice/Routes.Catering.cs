@@ -1,10 +1,10 @@
+// Part of the back-office stand-in (see BackOfficeServer.cs), not the real server: Table map and table operations, pending orders, dish returns, print queues and kitchen printers.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace BackOffice
 {
-    // Table map and table operations, pending orders, dish returns, print queues and kitchen printers.
     public partial class BackOfficeServer
     {
         private JToken Table(object id) => Find(List("tables"), "OnlineId", id);

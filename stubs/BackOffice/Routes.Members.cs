@@ -1,10 +1,10 @@
+// Part of the back-office stand-in (see BackOfficeServer.cs), not the real server: Members, cards, recharges and coupons.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace BackOffice
 {
-    // Members, cards, recharges and coupons.
     public partial class BackOfficeServer
     {
         private JToken Member(object id) => Find(List("members"), "OnlineId", id);

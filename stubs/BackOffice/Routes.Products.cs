@@ -1,11 +1,10 @@
+// Part of the back-office stand-in (see BackOfficeServer.cs), not the real server: Categories, products, sold-out marks, tastes, serial numbers, and placing, settling and reversing orders.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace BackOffice
 {
-    // Categories, products, sold-out marks, tastes, serial numbers, and placing, settling and
-    // reversing orders.
     public partial class BackOfficeServer
     {
         private JToken Product(object id) => Find(List("products"), "product_id", id);

@@ -1,3 +1,4 @@
+// Part of the back-office stand-in (see BackOfficeServer.cs), not the real server: Reports computed from the settled orders, and report export to files served back.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -6,7 +7,6 @@ using Newtonsoft.Json.Linq;
 
 namespace BackOffice
 {
-    // Reports computed from the settled orders, and report export to files served back.
     public partial class BackOfficeServer
     {
         private IEnumerable<JToken> Settled(string begin, string end, string operatorId) =>

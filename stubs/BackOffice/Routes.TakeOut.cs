@@ -1,10 +1,10 @@
+// Part of the back-office stand-in (see BackOfficeServer.cs), not the real server: Online in-store orders and takeout orders with their actions.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace BackOffice
 {
-    // Online in-store orders and takeout orders with their actions.
     public partial class BackOfficeServer
     {
         private static JObject PageWithTotal(System.Collections.Generic.List<JToken> items, int pageIndex, int pageSize)
