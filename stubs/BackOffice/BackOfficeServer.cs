@@ -112,8 +112,8 @@ namespace BackOffice
             if (parts.Length == 3 && parts[0].Equals("api", StringComparison.OrdinalIgnoreCase) && parts[1].Equals("user", StringComparison.OrdinalIgnoreCase))
             {
                 if (request.Method == "GET")
-                    return tokens.Contains(request["key"] ?? string.Empty) ? GetMember(parts[2]) : Fail("登录已失效，请重新登录");
-                return tokens.Contains(parts[2]) ? SaveMember(request) : Fail("登录已失效，请重新登录");
+                    return WithToken(request["key"], () => GetMember(parts[2]));
+                return WithToken(parts[2], () => SaveMember(request));
             }
             if (parts.Length == 2 && parts[0] == "export" && request.Method == "GET")
             {
@@ -127,7 +127,13 @@ namespace BackOffice
         {
             int space = path.IndexOf(' ');
             path = space < 0 ? path.TrimStart('/') : path.Substring(0, space + 1) + path.Substring(space + 1).TrimStart('/');
-            routes[path] = open ? handler : r => tokens.Contains(r["key"] ?? string.Empty) ? handler(r) : Fail("登录已失效，请重新登录");
+            routes[path] = open ? handler : r => WithToken(r["key"], () => handler(r));
+        }
+
+        /// <summary>Runs the route for a token that sign-in issued; any other is refused.</summary>
+        private object WithToken(string token, Func<object> route)
+        {
+            return tokens.Contains(token ?? string.Empty) ? route() : Fail("登录已失效，请重新登录");
         }
 
         private static JObject Ok(object values = null, string errmsg = null)
