@@ -58,7 +58,9 @@ namespace BackOffice
                 var orders = Settled(r["date"], r["date2"], r["seller"]).Where(q =>
                     (string.IsNullOrEmpty(r["payname"]) || (string)q["order_payment"] == r["payname"])
                     && (string.IsNullOrEmpty(r["memberId"]) || (string)q["member_id"] == r["memberId"])
-                    && (string.IsNullOrEmpty(r["liushui"]) || ((string)q["order_running_id"]).Contains(r["liushui"]))).ToList();
+                    && (string.IsNullOrEmpty(r["liushui"]) || ((string)q["order_running_id"]).Contains(r["liushui"]))
+                    && (string.IsNullOrEmpty(r["seachMemberStr"]) || new[] { "sv_mr_name", "sv_mr_cardno" }.Any(f => ((string)Member(q["member_id"])?[f] ?? "").Contains(r["seachMemberStr"])))
+                    && (string.IsNullOrEmpty(r["product"]) || q["prlist"].Any(l => (string)l["ProductId"] == r["product"]))).ToList();
                 return Ok(new JObject
                 {
                     ["list"] = Page(orders.AsEnumerable().Reverse(), r.Int("page", 1), r.Int("pagesize")),

@@ -52,6 +52,8 @@ namespace Selvania.Tests
             Assert.Equal(88m, sales.Data.sv_order_money);
             Assert.Equal(12m, IntelligentService.GetIntelligentSalesList(Token, "微信", beginDate: Today, endDate: Today).Data.list.Single().order_money);
             Assert.Equal(76m, IntelligentService.GetIntelligentSalesList(Token, beginDate: Today, endDate: Today, memberId: "501").Data.sv_order_money);
+            Assert.Equal(76m, IntelligentService.GetIntelligentSalesList(Token, seachMemberStr: "张三", beginDate: Today, endDate: Today).Data.sv_order_money);
+            Assert.Equal(12m, IntelligentService.GetIntelligentSalesList(Token, beginDate: Today, endDate: Today, product: "304").Data.list.Single().order_money);
 
             var shift = IntelligentService.SuccessionAndExit(Token, "201", shiftStart, DateTime.Now.AddSeconds(1).ToString("yyyy-MM-dd HH:mm:ss"));
             Assert.True(shift.succeed);
