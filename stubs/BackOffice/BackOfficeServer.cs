@@ -136,14 +136,13 @@ namespace BackOffice
             return tokens.Contains(token ?? string.Empty) ? route() : Fail("登录已失效，请重新登录");
         }
 
-        private static JObject Ok(object values = null, string errmsg = null)
-        {
-            return new JObject { ["succeed"] = true, ["errmsg"] = errmsg, ["values"] = values == null ? null : JToken.FromObject(values) };
-        }
+        private static JObject Ok(object values = null, string errmsg = null) => Reply(true, errmsg, values);
 
-        private static JObject Fail(string errmsg, object values = null)
+        private static JObject Fail(string errmsg, object values = null) => Reply(false, errmsg, values);
+
+        private static JObject Reply(bool succeed, string errmsg, object values)
         {
-            return new JObject { ["succeed"] = false, ["errmsg"] = errmsg, ["values"] = values == null ? null : JToken.FromObject(values) };
+            return new JObject { ["succeed"] = succeed, ["errmsg"] = errmsg, ["values"] = values == null ? null : JToken.FromObject(values) };
         }
 
         private JArray List(string name)
@@ -168,6 +167,18 @@ namespace BackOffice
         {
             string text = Convert.ToString(id);
             return list.FirstOrDefault(q => (string)q[idName] == text);
+        }
+
+        /// <summary>Merges item into the entry with its id, or adds it under a new id when there is none.</summary>
+        private void MergeOrAdd(JArray list, string idName, JObject item)
+        {
+            var old = Find(list, idName, item[idName]);
+            if (old != null) ((JObject)old).Merge(item);
+            else
+            {
+                item[idName] = NextId();
+                list.Add(item);
+            }
         }
 
         public class Request

@@ -237,14 +237,7 @@ namespace BackOffice
             {
                 var printer = (JObject)r.Json;
                 if (string.IsNullOrEmpty((string)printer["Name"])) return Fail("打印机名称不能为空");
-                var old = Find(List("printers"), "OnlineId", printer["OnlineId"]);
-                if (old != null)
-                {
-                    ((JObject)old).Merge(printer);
-                    return Ok(true);
-                }
-                printer["OnlineId"] = NextId();
-                List("printers").Add(printer);
+                MergeOrAdd(List("printers"), "OnlineId", printer);
                 return Ok(true);
             });
             On("/api/Login/DeleteCateringKitchenPrinter", r =>

@@ -46,14 +46,7 @@ namespace BackOffice
             {
                 var product = (JObject)r.Json;
                 if (string.IsNullOrEmpty((string)product["sv_p_name"])) return Fail("商品名称不能为空");
-                var old = Product(product["product_id"]);
-                if (old != null)
-                {
-                    ((JObject)old).Merge(product);
-                    return Ok(true);
-                }
-                product["product_id"] = NextId();
-                List("products").Add(product);
+                MergeOrAdd(List("products"), "product_id", product);
                 return Ok(true);
             });
             On("/product/GetSelectList", r => Ok(new JArray(List("products").Where(q => (bool?)q["sv_p_soldout"] == true))));

@@ -20,6 +20,19 @@ namespace Selvania.Common
             return type.GetProperties().Where(p => p.CanRead && p.CanWrite && IsSimple(p.PropertyType)).ToArray();
         }
 
+        /// <summary>
+        /// 除主键 OfflineId 外的列
+        /// </summary>
+        private static PropertyInfo[] ValueColumns(Type type)
+        {
+            return Columns(type).Where(p => p.Name != nameof(IDBModelBase.OfflineId)).ToArray();
+        }
+
+        private static IEnumerable<SQLiteParameter> Parameters(IEnumerable<PropertyInfo> columns, object model)
+        {
+            return columns.Select(p => new SQLiteParameter("@" + p.Name, ToDb(p.GetValue(model))));
+        }
+
         private static bool IsSimple(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
@@ -80,22 +93,20 @@ namespace Selvania.Common
         /// </summary>
         public int Add<T>(T model) where T : class, IDBModelBase
         {
-            var columns = Columns(typeof(T)).Where(p => p.Name != nameof(IDBModelBase.OfflineId)).ToArray();
+            var columns = ValueColumns(typeof(T));
             string sql = string.Format("INSERT INTO [{0}] ({1}) VALUES ({2})", typeof(T).Name,
                 string.Join(",", columns.Select(p => "[" + p.Name + "]")), string.Join(",", columns.Select(p => "@" + p.Name)));
-            int count = Execute(sql, columns.Select(p => new SQLiteParameter("@" + p.Name, ToDb(p.GetValue(model)))));
+            int count = Execute(sql, Parameters(columns, model));
             model.OfflineId = connection.LastInsertRowId;
             return count;
         }
 
         public int Update<T>(T model) where T : class, IDBModelBase
         {
-            var columns = Columns(typeof(T)).Where(p => p.Name != nameof(IDBModelBase.OfflineId)).ToArray();
+            var columns = ValueColumns(typeof(T));
             string sql = string.Format("UPDATE [{0}] SET {1} WHERE OfflineId=@OfflineId", typeof(T).Name,
                 string.Join(",", columns.Select(p => "[" + p.Name + "]=@" + p.Name)));
-            var parameters = columns.Select(p => new SQLiteParameter("@" + p.Name, ToDb(p.GetValue(model))))
-                .Concat(new[] { new SQLiteParameter("@OfflineId", model.OfflineId) });
-            return Execute(sql, parameters);
+            return Execute(sql, Parameters(columns, model).Concat(new[] { new SQLiteParameter("@OfflineId", model.OfflineId) }));
         }
 
         public int Delete<T>(T model) where T : class, IDBModelBase
