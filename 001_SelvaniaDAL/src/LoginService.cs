@@ -354,7 +354,7 @@ namespace Selvania.DAL
             return result;
         }
 
-        private static string EscapeQueryValue(string value)
+        internal static string EscapeQueryValue(string value)
         {
             return string.IsNullOrEmpty(value) ? string.Empty : Uri.EscapeDataString(value);
         }

@@ -22,10 +22,8 @@ namespace Selvania.DAL
             var result = new ResultInfo<Tuple<int, List<Member>>>();
             try
             {
-                // The empty filter parameters and the repeated range key are sent on every call;
-                // search goes into the query unescaped, so characters such as & or # in it change
-                // the request.
-                var url = $"/api/user/GetMemberList?key={token}&page={pageIndex}&top={pageSize}&dengji=&fenzhu=&liusi=&sectkey={search}&biaoqian=&birthday={birthday.ToString()}&hasmoney=&range=false&range=0&cardno=";
+                // The empty filter parameters and the repeated range key are sent on every call.
+                var url = $"/api/user/GetMemberList?key={token}&page={pageIndex}&top={pageSize}&dengji=&fenzhu=&liusi=&sectkey={LoginService.EscapeQueryValue(search)}&biaoqian=&birthday={birthday.ToString()}&hasmoney=&range=false&range=0&cardno=";
                 var httpResult = new HttpHelper().HttpGet<CheckResult>(url);
                 if (!httpResult.IsSucc)
                 {

@@ -158,9 +158,8 @@ namespace Selvania.DAL
             var resultInfo = new ResultInfo<Tuple<int, List<Product>>>();
             try
             {
-                // search and isn are inserted without URL encoding; a null becomes an empty
-                // parameter, and characters such as & or # in a search term would break the query.
-                string url = string.Format("/product/GetProductPcCashierList?key={0}&pageIndex={1}&pageSize={2}&category={3}&producttype_id={4}&name={5}&isn={6}", token, pageIndex, pageSize, categoryIdOfFirst.ToString(), categoryIdOfSecond.ToString(), search, isn);
+                // search is escaped and isn is inserted as is; a null becomes an empty parameter.
+                string url = string.Format("/product/GetProductPcCashierList?key={0}&pageIndex={1}&pageSize={2}&category={3}&producttype_id={4}&name={5}&isn={6}", token, pageIndex, pageSize, categoryIdOfFirst.ToString(), categoryIdOfSecond.ToString(), LoginService.EscapeQueryValue(search), isn);
                 var httpHelper = new HttpHelper();
                 var http = httpHelper.HttpGet<CheckResult>(url);
                 if (!http.IsSucc)

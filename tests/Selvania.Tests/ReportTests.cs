@@ -78,6 +78,7 @@ namespace Selvania.Tests
         public void PlainHttpCallsReturnTheReplies()
         {
             Assert.True(HttpUtils.Post("/System/GetEmployeePageList?key=" + Token, "", Server.Address).succeed);
+            Assert.StartsWith("连接服务器失败", HttpUtils.Post("/x", "", "http://127.0.0.1:" + FreePort()).errmsg);
             var text = HttpUtils.PostRetrunString("/api/Login/Islogin?key=" + Token);
             Assert.True(text.succeed);
             Assert.Contains("塞尔瓦尼亚餐厅", (string)text.values);

@@ -21,7 +21,7 @@ namespace DAL
         public static CheckResult Post(string url, string postData = "", string serverUrl = "")
         {
             var result = new HttpHelper().HttpPost<CheckResult>(serverUrl + url, postData);
-            return result.Data;
+            return result.Data ?? new CheckResult() { errmsg = result.Msg };
         }
 
         public static CheckResult PostRetrunString(string url, string postData = "", string serverUrl = "")
@@ -106,9 +106,10 @@ namespace DAL
             public CheckResult MakeRequest(string parameters)
             {
                 var checkResult = new CheckResult();
-                var request = (HttpWebRequest)WebRequest.Create(EndPoint + parameters);
+                HttpWebRequest request = null;
                 try
                 {
+                    request = (HttpWebRequest)WebRequest.Create(EndPoint + parameters);
                     request.Method = Method.ToString();
                     // Zero is the default so that GET and DELETE requests, and requests with an
                     // empty PostData, go out without a body.
