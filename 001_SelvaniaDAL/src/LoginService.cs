@@ -135,8 +135,8 @@ namespace Selvania.DAL
                 return result;
             }
 
-            JObject result2 = check.values;
-            result.Data = new Tuple<sv_userinfo, Check>(check.userInfo, result2.ToObject<Check>());
+            JObject values = check.values;
+            result.Data = new Tuple<sv_userinfo, Check>(check.userInfo, values.ToObject<Check>());
             result.IsSucc = true;
             return result;
         }

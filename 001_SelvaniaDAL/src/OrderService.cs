@@ -198,9 +198,9 @@ namespace Selvania.DAL
                     return resultInfo;
                 }
 
-                JObject jArray = checkedMsg.values;
+                JObject jObj = checkedMsg.values;
 
-                resultInfo.Data = jArray.ToObject<TakeOutFoodOrderInfoAPIModel>();
+                resultInfo.Data = jObj.ToObject<TakeOutFoodOrderInfoAPIModel>();
 
                 #endregion
 

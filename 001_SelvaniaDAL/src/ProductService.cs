@@ -182,14 +182,14 @@ namespace Selvania.DAL
                 // "total" as a page count; with pageSize 20 and total 3 the caller gets 60, an
                 // upper bound on rows rather than an exact item count.
                 int total = pageSize * jObject.GetValue<int>("total");
-                JArray jArray3 = jObject.GetValue<JArray>("list");
+                JArray jArray = jObject.GetValue<JArray>("list");
                 // A missing "list" still counts as success, returning an empty list with whatever
                 // total was computed above.
-                if (jArray3 == null)
+                if (jArray == null)
                     resultInfo.Data = new Tuple<int, List<Product>>(total, new List<Product>());
                 else
                 {
-                    var list = jArray3.ParseJson<Product>();
+                    var list = jArray.ParseJson<Product>();
                     resultInfo.Data = new Tuple<int, List<Product>>(total, list);
                 }
 
@@ -431,11 +431,11 @@ namespace Selvania.DAL
                     return resultInfo;
                 }
 
-                JObject jObject2 = checkResult.values;
+                JObject values = checkResult.values;
                 // The serial number setting arrives as a JSON string nested inside the response,
                 // so it is parsed a second time before "nomber" is read; a missing or malformed
                 // string throws and lands in the catch below.
-                string jsonString = jObject2.GetValue<string>("sv_uc_serialnumberset");
+                string jsonString = values.GetValue<string>("sv_uc_serialnumberset");
                 JObject jObject = JObject.Parse(jsonString);
                 resultInfo.Data = jObject.GetString("nomber");
                 // Success requires a non-empty number, so a well-formed response without "nomber"

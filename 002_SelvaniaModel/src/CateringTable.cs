@@ -38,10 +38,7 @@ namespace Selvania.Model
 
         private int numberOfPeople;
 
-        /// <summary>
-        /// Named orderId but exposed as WithoutListId, the id of the table's open unsettled order.
-        /// </summary>
-        private long orderId;
+        private long withoutListId;
 
         /// <summary>
         /// The settled order attached for display; it is a separate object from the unsettled order
@@ -241,10 +238,8 @@ namespace Selvania.Model
         /// </summary>
         public long WithoutListId
         {
-            get { return orderId; }
-            // The notice is raised under the name WithoutListId, so bindings must use that name
-            // and not orderId.
-            set { this.Set(ref orderId, value, q => q.WithoutListId, true); }
+            get { return withoutListId; }
+            set { this.Set(ref withoutListId, value, q => q.WithoutListId, true); }
         }
 
         /// <summary>
