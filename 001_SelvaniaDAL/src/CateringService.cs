@@ -133,11 +133,11 @@ namespace Selvania.DAL
         /// <summary>
         /// 并台打印
         /// </summary>       
-        public static ResultInfo<bool> AndCateringTable(string token, long mergeOutWithoutListId, long mergeIotoTableId)
+        public static ResultInfo<bool> AndCateringTable(string token, long mergeOutWithoutListId, long mergeIntoTableId)
         {
             ResultInfo<bool> result = new ResultInfo<bool>();
             string requestUrl = string.Format("/Catering/AndCateringTable?key={0}&mergeOutWithoutListId={1}&mergeIntoWithoutListId=0&mergeIotoTableId={2}",
-                token, mergeOutWithoutListId, mergeIotoTableId);
+                token, mergeOutWithoutListId, mergeIntoTableId);
             var resultModel = new HttpHelper().HttpGet<CheckResult>(requestUrl);
             if (!resultModel.IsSucc)
             {

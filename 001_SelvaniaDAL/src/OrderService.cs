@@ -627,18 +627,18 @@ namespace Selvania.DAL
         /// </summary>
         /// <param name="token"></param>
         /// <param name="isAntiSettlement">挂单结算后，反结算判断</param>
-        /// <param name="PageSize"></param>
+        /// <param name="pageSize"></param>
         /// <param name="pageIndex"></param>
         /// <param name="tableId">指定桌台ID</param>
         /// <param name="selectType">order by  按照标识为 -1；或者0，1，2 <-1时正序，为-1时倒序</param>
         /// <returns></returns>
-        public static ResultInfo<Tuple<int, List<without_list>>> GetWithoutList(string token, bool isAntiSettlement, int PageSize, int pageIndex, long tableId = 0, int selectType = -1)
+        public static ResultInfo<Tuple<int, List<without_list>>> GetWithoutList(string token, bool isAntiSettlement, int pageSize, int pageIndex, long tableId = 0, int selectType = -1)
         {
             var resultInfo = new ResultInfo<Tuple<int, List<without_list>>>();
             try
             {
                 string api_url = String.Format("/Order/GetguandanTwo?key={0}&isAntiSettlement={1}&tableId={2}&pageSize={3}&page={4}&selectType={5}"
-                    , token, isAntiSettlement, tableId, PageSize, pageIndex, selectType);
+                    , token, isAntiSettlement, tableId, pageSize, pageIndex, selectType);
 
                 var msg_check = new HttpHelper().HttpGet<CheckResult>(api_url);
                 if (!msg_check.IsSucc)

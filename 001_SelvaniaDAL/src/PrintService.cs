@@ -175,15 +175,15 @@ namespace Selvania.DAL
         /// 快速产品设置
         /// </summary>
         /// <param name="token"></param>
-        /// <param name="OperateInfo"></param>
+        /// <param name="operateInfo"></param>
         /// <returns></returns>
-        public static ResultInfo<bool> RapidSetProcut(string token, RapidSetProcutModel OperateInfo)
+        public static ResultInfo<bool> RapidSetProcut(string token, RapidSetProcutModel operateInfo)
         {
             var result = new ResultInfo<bool>();
             var url = "Print/RapidSetProcut?key=" + token;
             // Serialized with JsonConvert directly rather than ModelConvertHelper, so any
             // serializer settings ModelConvertHelper applies do not apply here.
-            var resultInfo = new HttpHelper().HttpPost<CheckResult>(url, JsonConvert.SerializeObject(OperateInfo));
+            var resultInfo = new HttpHelper().HttpPost<CheckResult>(url, JsonConvert.SerializeObject(operateInfo));
             if (!resultInfo.IsSucc)
             {
                 result.Msg = resultInfo.Msg;
