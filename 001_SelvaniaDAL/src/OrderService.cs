@@ -356,7 +356,8 @@ namespace Selvania.DAL
                 return resultInfo;
             }
 
-            resultInfo.IsSucc = true;            return resultInfo;
+            resultInfo.IsSucc = true;
+            return resultInfo;
         }
 
         /// <summary>

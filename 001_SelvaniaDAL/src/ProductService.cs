@@ -543,9 +543,9 @@ namespace Selvania.DAL
             var resultInfo = new ResultInfo<string>();
             // A non-empty authcode routes the settlement to the payment endpoint instead of the
             // plain order endpoint; both receive the same serialized body and key.
-            string url = $"{(string.IsNullOrEmpty((order_list).authcode) ? "/Order/Post_settle" : "/api/PayMent/Post_settle")}?key={token}";
+            string url = $"{(string.IsNullOrEmpty(order_list.authcode) ? "/Order/Post_settle" : "/api/PayMent/Post_settle")}?key={token}";
             string data = Newtonsoft.Json.JsonConvert.SerializeObject(order_list);
-            var httpHelper = new HttpHelper	();
+            var httpHelper = new HttpHelper();
             var http = httpHelper.HttpPost<CheckResult>(url, data);
             if (!http.IsSucc)
             {

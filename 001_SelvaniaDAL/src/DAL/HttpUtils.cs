@@ -125,7 +125,6 @@ namespace DAL
                     // on other verbs is ignored.
                     if (!string.IsNullOrEmpty(PostData) && (Method == HttpVerb.POST || Method == HttpVerb.PUT))
                     {
-                        var encoding = new UTF8Encoding();
                         var bytes = Encoding.GetEncoding("utf-8").GetBytes(PostData);
                         // ContentLength must be set before GetRequestStream and must equal the
                         // UTF-8 byte count, not the character count; "é" is one character but two
