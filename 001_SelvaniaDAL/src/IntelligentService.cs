@@ -286,7 +286,7 @@ namespace Selvania.DAL
                 // has no effect on this request.
                 var url =
                 string.Format("/Intelligent/GetIntelligentSalesLists?key={0}&type={1}&payname={2}&day={3}&seachMemberStr={4}&liushui={5}&date={6}&date2={7}&storeid={8}&seller={9}&product={10}&page={11}&pagesize={12}&memberId={13}&isexport={14}&orderSource={15}&isAntiSettlement={16}"
-                , Setting.Token, type, payname, day, LoginService.EscapeQueryValue(seachMemberStr), serial, beginDate, endDate, storeid, seller, product, page, pagesize, memberId,isexport,orderSource,isAntiSettlement);
+                , Setting.Token, type, payname, day, HttpHelper.EscapeQueryValue(seachMemberStr), serial, beginDate, endDate, storeid, seller, product, page, pagesize, memberId,isexport,orderSource,isAntiSettlement);
 
                 var http = new HttpHelper();
 

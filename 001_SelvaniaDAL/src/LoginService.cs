@@ -336,8 +336,8 @@ namespace Selvania.DAL
             var result = new ResultInfo<bool>();
 
             string url = string.Format("/api/User/ChangePwd?key={0}&oldPassword={1}&newPassword={2}&mobile={3}&sp_salesclerkid={4}",
-                EscapeQueryValue(token), EscapeQueryValue(old_pwd), EscapeQueryValue(new_pwd),
-                EscapeQueryValue(phone), EscapeQueryValue(salesclerkId));
+                HttpHelper.EscapeQueryValue(token), HttpHelper.EscapeQueryValue(old_pwd), HttpHelper.EscapeQueryValue(new_pwd),
+                HttpHelper.EscapeQueryValue(phone), HttpHelper.EscapeQueryValue(salesclerkId));
             var r = new HttpHelper().HttpGet<CheckResult>(url);
             if (!r.IsSucc)
             {
@@ -352,11 +352,6 @@ namespace Selvania.DAL
             }
             result.Data = result.IsSucc = true;
             return result;
-        }
-
-        internal static string EscapeQueryValue(string value)
-        {
-            return string.IsNullOrEmpty(value) ? string.Empty : Uri.EscapeDataString(value);
         }
     }
 }

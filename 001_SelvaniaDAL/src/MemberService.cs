@@ -23,7 +23,7 @@ namespace Selvania.DAL
             try
             {
                 // The empty filter parameters and the repeated range key are sent on every call.
-                var url = $"/api/user/GetMemberList?key={token}&page={pageIndex}&top={pageSize}&dengji=&fenzhu=&liusi=&sectkey={LoginService.EscapeQueryValue(search)}&biaoqian=&birthday={birthday.ToString()}&hasmoney=&range=false&range=0&cardno=";
+                var url = $"/api/user/GetMemberList?key={token}&page={pageIndex}&top={pageSize}&dengji=&fenzhu=&liusi=&sectkey={HttpHelper.EscapeQueryValue(search)}&biaoqian=&birthday={birthday.ToString()}&hasmoney=&range=false&range=0&cardno=";
                 var httpResult = new HttpHelper().HttpGet<CheckResult>(url);
                 if (!httpResult.IsSucc)
                 {

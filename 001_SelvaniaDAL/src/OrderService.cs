@@ -277,7 +277,7 @@ namespace Selvania.DAL
         public static ResultInfo<bool> CancelOrderByOrderId(string token, EnumTakeOutFoodConfig dataType, string orderId, string reasonCode, string remark)
         {
             ResultInfo<bool> resultInfo = new ResultInfo<bool>();
-            string api_url = string.Format("/api/TakeOutFood/CancelOrderByOrderId?orderId={0}&reasonCode={1}&dataType={2}&remark={3}&key={4}", orderId, reasonCode, dataType, LoginService.EscapeQueryValue(remark), token);
+            string api_url = string.Format("/api/TakeOutFood/CancelOrderByOrderId?orderId={0}&reasonCode={1}&dataType={2}&remark={3}&key={4}", orderId, reasonCode, dataType, HttpHelper.EscapeQueryValue(remark), token);
 
             var msg_check = new HttpHelper().HttpGet<CheckResult>(api_url);
             if (!msg_check.IsSucc)
@@ -339,7 +339,7 @@ namespace Selvania.DAL
         public static ResultInfo<bool> AgreeRefundByOrderId(string token, EnumTakeOutFoodConfig dataType, string orderId, string reason)
         {
             ResultInfo<bool> resultInfo = new ResultInfo<bool>();
-            string api_url = string.Format("/api/TakeOutFood/AgreeRefundByOrderId?dataType={0}&orderId={1}&reason={2}&key={3}", dataType, orderId, LoginService.EscapeQueryValue(reason), token);
+            string api_url = string.Format("/api/TakeOutFood/AgreeRefundByOrderId?dataType={0}&orderId={1}&reason={2}&key={3}", dataType, orderId, HttpHelper.EscapeQueryValue(reason), token);
 
             var msg_check = new HttpHelper().HttpGet<CheckResult>(api_url);
             if (!msg_check.IsSucc)
@@ -370,7 +370,7 @@ namespace Selvania.DAL
         public static ResultInfo<bool> RejectRefundByOrderId(string token, EnumTakeOutFoodConfig dataType, string orderId, string reason)
         {
             ResultInfo<bool> resultInfo = new ResultInfo<bool>();
-            string api_url = string.Format("/api/TakeOutFood/RejectRefundByOrderId?dataType={0}&orderId={1}&reason={2}&key={3}", dataType, orderId, LoginService.EscapeQueryValue(reason), token);
+            string api_url = string.Format("/api/TakeOutFood/RejectRefundByOrderId?dataType={0}&orderId={1}&reason={2}&key={3}", dataType, orderId, HttpHelper.EscapeQueryValue(reason), token);
 
             var msg_check = new HttpHelper().HttpGet<CheckResult>(api_url);
             if (!msg_check.IsSucc)

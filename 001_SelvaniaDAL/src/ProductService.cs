@@ -159,7 +159,7 @@ namespace Selvania.DAL
             try
             {
                 // search is escaped and isn is inserted as is; a null becomes an empty parameter.
-                string url = string.Format("/product/GetProductPcCashierList?key={0}&pageIndex={1}&pageSize={2}&category={3}&producttype_id={4}&name={5}&isn={6}", token, pageIndex, pageSize, categoryIdOfFirst.ToString(), categoryIdOfSecond.ToString(), LoginService.EscapeQueryValue(search), isn);
+                string url = string.Format("/product/GetProductPcCashierList?key={0}&pageIndex={1}&pageSize={2}&category={3}&producttype_id={4}&name={5}&isn={6}", token, pageIndex, pageSize, categoryIdOfFirst.ToString(), categoryIdOfSecond.ToString(), HttpHelper.EscapeQueryValue(search), isn);
                 var httpHelper = new HttpHelper();
                 var http = httpHelper.HttpGet<CheckResult>(url);
                 if (!http.IsSucc)
